@@ -17,7 +17,8 @@ public class GameManager : MonoBehaviour
     public GameObject PausePanel, FailedPanel, CompletePanel, HUD, loading;
     public static bool isfailed = false;
     /// <summary>
-    /// Starts at -1 so the first Update always writes the counter text, since kills start at 0.
+    /// Reset to -1 in Start so the first Update always writes the counter text, since kills start
+    /// at 0.
     /// </summary>
     static int oldcount = -1;   // if count dif, we are updating counter    
     public AudioSource musicads;
@@ -48,6 +49,7 @@ public class GameManager : MonoBehaviour
         isfailed = false;
         // Static, so it must be reset here or kills from a previous scene would carry over.
         kilenemycount = 0;
+        oldcount = -1;
 
         // setup level numbers thing
         totalevelEnmy[0] = 5;

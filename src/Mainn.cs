@@ -90,21 +90,21 @@ public class Mainn : MonoBehaviour
 
     void DefaultSetting()
     {
-        // Only the first run sets defaults; after that the sliders keep their scene values and are
-        // not synced from saved prefs.
+        // Only the first run writes defaults; every start sets the sliders and sources from the
+        // saved prefs.
         if (PlayerPrefs.HasKey("Music") == false)
         {
             PlayerPrefs.SetFloat("Music", 1f);
-            music.value = PlayerPrefs.GetFloat("Music");
-            musicads.volume = music.value;
         }
+        music.value = PlayerPrefs.GetFloat("Music");
+        musicads.volume = music.value;
 
         if (PlayerPrefs.HasKey("Sound") == false)
         {
             PlayerPrefs.SetFloat("Sound", 1f);
-            sound.value = PlayerPrefs.GetFloat("Sound");
-            soundads.volume = sound.value;
         }
+        sound.value = PlayerPrefs.GetFloat("Sound");
+        soundads.volume = sound.value;
     }
 
     public void MenuFunction(string btn_name)
