@@ -88,10 +88,9 @@ public class GameManager : MonoBehaviour
                 oldcount = kilenemycount;
             }
 
-            // Unlike the counter above, this is not guarded by levelnum >= 1, so with level 0 the
-            // index is -1 and it throws. The activeSelf check keeps WinGame from running again
-            // once the panel is open.
-            if (totalevelEnmy[Mainn.levelnum - 1] == kilenemycount && !CompletePanel.activeSelf)
+            // Guarded by levelnum >= 1 like the counter above, so level 0 has no win. The
+            // activeSelf check keeps WinGame from running again once the panel is open.
+            if (Mainn.levelnum >= 1 && totalevelEnmy[Mainn.levelnum - 1] == kilenemycount && !CompletePanel.activeSelf)
             {
                 WinGame();
             }
