@@ -68,7 +68,7 @@ public class GameManager : MonoBehaviour
         {
             levels[Mainn.levelnum - 1].SetActive(true);
             Player.transform.localPosition = PlayerPos[Mainn.levelnum - 1];
-            Player.gameObject.GetComponent<Rigidbody>().isKinematic = false;
+            Player.GetComponent<Rigidbody>().isKinematic = false;
         }
         else
         {
@@ -84,7 +84,7 @@ public class GameManager : MonoBehaviour
         {
             if (Mainn.levelnum >= 1)
             {
-                Enemucount.text = "" + kilenemycount + "" + "/" + "" + totalevelEnmy[Mainn.levelnum - 1];
+                Enemucount.text = kilenemycount + "/" + totalevelEnmy[Mainn.levelnum - 1];
                 oldcount = kilenemycount;
             }
 
