@@ -13,10 +13,7 @@ public class LevelsUnlocked : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        string LevelNumberinString;
-
-        LevelNumberinString = gameObject.name;
-        LevelNumber = int.Parse(LevelNumberinString);
+        LevelNumber = int.Parse(gameObject.name);
 
         // The lock image shows for every level above the highest unlocked one.
         if (PlayerPrefs.GetInt("LevelUnlocked") < LevelNumber)
